@@ -1,0 +1,9 @@
+namespace PokemonPartyCaptureSwSh
+{
+    /// <summary>
+    /// ランクバトルのシーズン (MainWindow.battleRankingSeasonList の要素)
+    /// </summary>
+    public class BattleRankingSeason
+    {
+    }
+}

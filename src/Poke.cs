@@ -1,0 +1,9 @@
+namespace PokemonPartyCaptureSwSh
+{
+    /// <summary>
+    /// ランクバトルのポケモン (MainWindow.pokeList の要素)
+    /// </summary>
+    public class Poke
+    {
+    }
+}
