@@ -97,6 +97,40 @@ namespace PokemonPartyCaptureSwSh
         }
 
         /// <summary>
+        /// ポケモンデータをメモリに読み込む
+        /// </summary>
+        /// <returns></returns>
+        public bool LoadPokemonCsv()
+        {
+            try
+            {
+                //ファイルを文字列読み込み
+                var myAssembly = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/pokemon.csv", UriKind.Absolute));
+                using (var reader = new StreamReader(myAssembly.Stream))
+                {
+                    //csvファイルを1行ずつ読み込み
+                    IEnumerable<ICsvLine> lines = CsvReader.ReadFromStream(myAssembly.Stream);
+                    foreach (var line in lines)
+                    {
+                        Pokemon p = new Pokemon();
+                        p.Id = line["id"];
+                        p.Name = line["name"];
+                        p.Types = line["types"];
+                        p.BaseStats = new int[] { int.Parse(line["hp"]), int.Parse(line["attack"]), int.Parse(line["defense"]), int.Parse(line["sp_attack"]), int.Parse(line["sp_defense"]), int.Parse(line["speed"]) };
+                        p.Abilities = new List<string>(line["abilities"].Split('/', StringSplitOptions.RemoveEmptyEntries));
+                        // Same as abilities: a repeated id, or a second call, returns false.
+                        stats.Add(line["id"], p);
+                    }
+                }
+            }
+            catch
+            {
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// IDから同じ種族のポケモンを全て返す
         /// </summary>
         /// <param name="id"></param>

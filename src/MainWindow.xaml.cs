@@ -707,13 +707,14 @@ namespace PokemonPartyCaptureSwSh
         }
 
         /// <summary>
-        /// Returns false for null. The active Pokémon is set and drawn first. The data window is
+        /// Returns false for null or for a slot that Reset emptied. The active Pokémon is set and
+        /// drawn first. The data window is
         /// updated only when it is empty or shows a different English name (Names[2], lower-cased),
         /// and the return value is the result of that update.
         /// </summary>
         private bool SetPokemon(PokemonData pokemon, bool isEnemy, ActionEnum action, string option = "")
         {
-            if (pokemon == null) return false;
+            if (pokemon == null || pokemon.Names.Count == 0) return false;
             SetActivePokemonAndDrawOption(isEnemy, pokemon, action, option);
             bool result = false;
             if (isEnemy)
@@ -2918,6 +2919,7 @@ namespace PokemonPartyCaptureSwSh
         private bool LoadCsvs()
         {
             fullAutoWindow.LoadAbilitiesCsv();
+            fullAutoWindow.LoadPokemonCsv();
             return false;
         }
 
