@@ -201,9 +201,9 @@ namespace PokemonPartyCaptureSwSh
         /// </summary>
         private void ButtonOpenFolder_Click(object sender, RoutedEventArgs e)
         {
-            // The folder is SaveFolderName\WindowTitle. Process.Start passes it to the shell to
+            // The folder is SaveFolderName\WindowTitle. UseShellExecute passes it to the shell to
             // open.
-            System.Diagnostics.Process.Start(Properties.Settings.Default.SaveFolderName + "\\" + WindowTitle);
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Properties.Settings.Default.SaveFolderName + "\\" + WindowTitle) { UseShellExecute = true });
         }
 
         /// <summary>
