@@ -36,7 +36,8 @@ namespace PokemonPartyCaptureSwSh
             {
                 this.battleWinCount = value;
                 // The name must match the property exactly, because the TextBlock bindings use it
-                // to refresh and the DataContext is the window itself.
+                // to refresh; they bind to the window itself, while the DataContext is the
+                // window's position rectangle.
                 this.NotifiyPropertyChanged("BattleWinCount");
             }
         }
