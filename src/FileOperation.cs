@@ -51,7 +51,8 @@ namespace PokemonPartyCaptureSwSh
         /// </summary>
         public static BitmapSource GridToBitmap(Grid grid)
         {
-            var bitmap = new RenderTargetBitmap((int)grid.ActualWidth, (int)grid.ActualHeight, 96, 96, PixelFormats.Pbgra32);
+            // A grid that was never laid out (a window not shown yet) has no size; it gives a 1x1 image.
+            var bitmap = new RenderTargetBitmap(Math.Max(1, (int)grid.ActualWidth), Math.Max(1, (int)grid.ActualHeight), 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(grid);
             return bitmap;
         }
