@@ -69,10 +69,6 @@ namespace PokemonPartyCaptureSwSh
 
         public PPCCanvas()
         {
-            this.InitializeComponent();
-
-            // The toolbar starts hidden and is hidden again on Capture.
-            hiddenControlGrid.Visibility = Visibility.Hidden;
             // Entries are listed in display order. With SelectedIndex 0 in the XAML, Free is the
             // starting mode.
             PokeModeDictionary = new Dictionary<PokeModeEnum, string>()
@@ -85,6 +81,10 @@ namespace PokemonPartyCaptureSwSh
                 {PokeModeEnum.NumberCircle, Properties.Resources.StringModeNumberCircle},
                 {PokeModeEnum.None, Properties.Resources.StringModeNone}
             };
+            this.InitializeComponent();
+
+            // The toolbar starts hidden and is hidden again on Capture.
+            hiddenControlGrid.Visibility = Visibility.Hidden;
         }
 
         /// <summary>
