@@ -1938,7 +1938,7 @@ namespace PokemonPartyCaptureSwSh
                 // 書生の前回入力値を削除する
                 ppcCanvas.canvasItems.Children.Clear();
                 ppcCanvas.ClearInkCanvasAndOption();
-                if (myPartyWindow.Visibility == Visibility.Visible)
+                if (isFullAuto || myPartyWindow.Visibility == Visibility.Visible)
                 {
                     if (isFullAuto && Properties.Settings.Default.IsPartyPositionAuto)
                     {
