@@ -2225,6 +2225,8 @@ namespace PokemonPartyCaptureSwSh
                 var pokemonlist = new ObservableCollection<BitmapSource>();
                 foreach (var pokemon in PokemonDataList)
                 {
+                    // Matching reads the same stream and leaves it past its start.
+                    pokemon.Stream.Position = 0;
                     BitmapSource icon = BitmapFrame.Create(pokemon.Stream,
                         BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                     pokemonlist.Add(icon);
