@@ -849,6 +849,8 @@ namespace PokemonPartyCaptureSwSh
                 // 20-second stop below, so that stop is only reached on ticks where the image was
                 // found.
                 if (loseRect == null) return;
+                // The 20 seconds count from the first tick that found the image, anew each battle.
+                if (!stopwatch.IsRunning) stopwatch.Restart();
                 OcrResult ocrResultPlayerName1 = await BitmapToTextAsync(reductionPlayerNameRect1, false).ConfigureAwait(true);
                 OcrResult ocrResultPlayerName2 = await BitmapToTextAsync(reductionPlayerNameRect2, false).ConfigureAwait(true);
                 // loseX always ends as the left edge of the enemy's name plate. It is found either
