@@ -2363,7 +2363,7 @@ namespace PokemonPartyCaptureSwSh
         }
 
         /// <summary>
-        /// Both reference pixels must equal their stored colours exactly. isPopUp adds a message
+        /// Both reference pixels must equal their stored ARGB values exactly. isPopUp adds a message
         /// box either way, and errors count as not matched.
         /// </summary>
         private bool CaptureCheck(bool isPopUp)
@@ -2372,7 +2372,7 @@ namespace PokemonPartyCaptureSwSh
             {
                 System.Drawing.Color enemyColor = GetPixelColor(Properties.Settings.Default.EnemyColorPosition.X, Properties.Settings.Default.EnemyColorPosition.Y);
                 System.Drawing.Color myColor = GetPixelColor(Properties.Settings.Default.MyColorPosition.X, Properties.Settings.Default.MyColorPosition.Y);
-                if (enemyColor == Properties.Settings.Default.EnemyColor && myColor == Properties.Settings.Default.MyColor)
+                if (enemyColor.ToArgb() == Properties.Settings.Default.EnemyColor.ToArgb() && myColor.ToArgb() == Properties.Settings.Default.MyColor.ToArgb())
                 {
                     if (isPopUp) MessageBox.Show(Properties.Resources.StringRead);
                     return true;
