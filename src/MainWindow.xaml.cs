@@ -1918,7 +1918,7 @@ namespace PokemonPartyCaptureSwSh
                 // save stores the previous capture before it is replaced.
                 if (Properties.Settings.Default.IsAutoSave && isSave)
                 {
-                    SaveImage(Name);
+                    SaveImage(Properties.Resources.StringEnemyParty);
                 }
                 isSave = true;
                 if (isFullAuto && Properties.Settings.Default.IsPartyPositionAuto)
@@ -2299,7 +2299,7 @@ namespace PokemonPartyCaptureSwSh
             // HttpClientでの通信が終わるまで時間がかかり、終了しないため、強制終了
             if (Properties.Settings.Default.IsAutoSave && isSave)
             {
-                SaveImage(Name);
+                SaveImage(Properties.Resources.StringEnemyParty);
             }
             Properties.Settings.Default.Language = ComboBoxLanguage.SelectedValue.ToString();
             Properties.Settings.Default.EnemyPartyCaptureRect = ppcCanvas.CaptureRect;
