@@ -613,9 +613,21 @@ namespace PokemonPartyCaptureSwSh
                 Properties.Settings.Default.ScreenRect.Top + reductionHalfMessageRect2.Top * magnification,
                 reductionHalfMessageRect2.Width * magnification,
                 reductionHalfMessageRect2.Height * magnification);
+            // Each band bitmap is the band size times ResizeNumber plus MessageMargin on each
+            // side. At 1920 wide, with ResizeNumber 1 and MessageMargin 10, band 1 becomes
+            // 1620×100. The OCR reads these bitmaps, so its word boxes fall on them for the
+            // second try below.
+            using Bitmap reductionBitmap1 = new Bitmap(
+                    (int)(reductionHalfMessageRect1Mag.Width * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
+                    (int)(reductionHalfMessageRect1Mag.Height * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
+                    System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            using Bitmap reductionBitmap2 = new Bitmap(
+                    (int)(reductionHalfMessageRect2Mag.Width * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
+                    (int)(reductionHalfMessageRect2Mag.Height * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
+                    System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             // A failed screen copy gives null and ends the read.
-            OcrResult ocrResult1 = await BitmapToTextAsync(reductionHalfMessageRect1Mag, false).ConfigureAwait(true);
-            OcrResult ocrResult2 = await BitmapToTextAsync(reductionHalfMessageRect2Mag, false).ConfigureAwait(true);
+            OcrResult ocrResult1 = await BitmapToTextAsync(reductionHalfMessageRect1Mag, false, reductionBitmap1).ConfigureAwait(true);
+            OcrResult ocrResult2 = await BitmapToTextAsync(reductionHalfMessageRect2Mag, false, reductionBitmap2).ConfigureAwait(true);
             if (ocrResult1 == null || ocrResult2 == null) return false;
             if (ocrResult1.Text == "" && ocrResult2.Text == "") return false;
             List<OcrLine> newLines = new List<OcrLine>();
@@ -643,17 +655,6 @@ namespace PokemonPartyCaptureSwSh
                 return true;
             }
             fullAutoWindow.AddReadPokemonName(realPokemonName);
-            // Each band bitmap is the band size times ResizeNumber plus MessageMargin on each
-            // side. At 1920 wide, with ResizeNumber 1 and MessageMargin 10, band 1 becomes
-            // 1620×100.
-            using (Bitmap reductionBitmap1 = new Bitmap(
-                    (int)(reductionHalfMessageRect1Mag.Width * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
-                    (int)(reductionHalfMessageRect1Mag.Height * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
-                    System.Drawing.Imaging.PixelFormat.Format32bppArgb))
-            using (Bitmap reductionBitmap2 = new Bitmap(
-                    (int)(reductionHalfMessageRect2Mag.Width * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
-                    (int)(reductionHalfMessageRect2Mag.Height * Properties.Settings.Default.ResizeNumber + Properties.Settings.Default.MessageMargin * 2),
-                    System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             using (Graphics reductionGraphics1 = Graphics.FromImage(reductionBitmap1))
             using (Graphics reductionGraphics2 = Graphics.FromImage(reductionBitmap2))
             using (Bitmap combineBitmap = new Bitmap(
@@ -1044,21 +1045,23 @@ namespace PokemonPartyCaptureSwSh
         /// <summary>
         /// Copies rect from the screen, pads it with MessageMargin on every side using the colour
         /// at (2,2), and runs Japanese OCR. Returns null when the screen copy fails. A 1600×80 band
-        /// with MessageMargin 10 becomes 1620×100.
+        /// with MessageMargin 10 becomes 1620×100. Given reductionBitmap, the copy is scaled to fill
+        /// it inside the margins, and the OCR reads that bitmap, which the caller keeps.
         /// </summary>
-        private async Task<OcrResult> BitmapToTextAsync(Rect rect, bool isGrayScale = false)
+        private async Task<OcrResult> BitmapToTextAsync(Rect rect, bool isGrayScale = false, Bitmap reductionBitmap = null)
         {
             using (Bitmap bitmap = new Bitmap((int)rect.Width, (int)rect.Height,
                     System.Drawing.Imaging.PixelFormat.Format32bppArgb))
             using (Graphics graphics = Graphics.FromImage(bitmap))
             if (CopyFromScreen(bitmap, graphics, rect))
-            using (Bitmap resizeBitmap = new Bitmap(bitmap.Width + Properties.Settings.Default.MessageMargin * 2, bitmap.Height + Properties.Settings.Default.MessageMargin * 2))
-            using (Graphics resizeGraphics = Graphics.FromImage(resizeBitmap))
+            using (Bitmap ownBitmap = reductionBitmap != null ? null : new Bitmap(bitmap.Width + Properties.Settings.Default.MessageMargin * 2, bitmap.Height + Properties.Settings.Default.MessageMargin * 2))
+            using (Graphics resizeGraphics = Graphics.FromImage(reductionBitmap ?? ownBitmap))
             using (var memoryStream = new MemoryStream())
             {
+                Bitmap resizeBitmap = reductionBitmap ?? ownBitmap;
                 Rectangle screenRectangle = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
                 Rectangle moveRectangle = new Rectangle(Properties.Settings.Default.MessageMargin, Properties.Settings.Default.MessageMargin,
-                    bitmap.Width, bitmap.Height);
+                    resizeBitmap.Width - Properties.Settings.Default.MessageMargin * 2, resizeBitmap.Height - Properties.Settings.Default.MessageMargin * 2);
                 System.Drawing.Color backgroundColor = bitmap.GetPixel(2, 2);
                 resizeGraphics.FillRectangle(new SolidBrush(backgroundColor), 0, 0, resizeBitmap.Width, resizeBitmap.Height);
                 resizeGraphics.DrawImage(bitmap, moveRectangle, screenRectangle, GraphicsUnit.Pixel);
