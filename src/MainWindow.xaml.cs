@@ -811,7 +811,8 @@ namespace PokemonPartyCaptureSwSh
         /// <summary>
         /// Runs during a battle once team recognition has stopped. A result is only decided when
         /// the LOSE image is found in the result band and one name plate can be tied to a known
-        /// player name. Otherwise the tick ends and the next one tries again.
+        /// player name. Otherwise the next tick tries again, until 20 seconds after the first
+        /// tick that found the image, when None is recorded.
         /// </summary>
         private async void DispatcherTimerBattleResult_Tick(object sender, EventArgs e)
         {
@@ -879,13 +880,15 @@ namespace PokemonPartyCaptureSwSh
                         loseX = reductionPlayerNameRect1.Left;
                     }
                 }
-                if (loseX < 0 || loseRect.Left < 0) return;
+                // With no plate tied to a name the result stays None, and the tick goes on to the
+                // 20-second give-up below.
+                if (loseX < 0 || loseRect.Left < 0) battleEndType = BattleEndTypeEnum.None;
                 // Win when the LOSE mark sits on the same half as the enemy's plate: the plate
                 // left of the screen centre with the mark in the left half of the band, or both on
                 // the right. Every other combination is a loss. Example at 1920 wide from x 0:
                 // plate 1 starts at 90 (below 960) and a mark at 300 in the 1400-wide band (below
                 // 700) gives Win.
-                if (loseX < Properties.Settings.Default.ScreenRect.Left + Properties.Settings.Default.ScreenRect.Width / 2 &&
+                else if (loseX < Properties.Settings.Default.ScreenRect.Left + Properties.Settings.Default.ScreenRect.Width / 2 &&
                     loseRect.Left < reductionWinToLoseRect.Width / 2) battleEndType = BattleEndTypeEnum.Win;
                 else if (loseX > Properties.Settings.Default.ScreenRect.Left + Properties.Settings.Default.ScreenRect.Width / 2 &&
                     loseRect.Left > reductionWinToLoseRect.Width / 2) battleEndType = BattleEndTypeEnum.Win;
@@ -898,9 +901,9 @@ namespace PokemonPartyCaptureSwSh
                 dispatcherTimerBattleResult.Stop();
                 fullAutoWindow.AddMessage("勝敗判定読み取り停止");
             }
-            // Gives up after 20 seconds on stopwatch and records whatever battleEndType holds,
-            // which is None when this tick found nothing.
-            if (stopwatch.ElapsedMilliseconds > 20 * 1000)
+            // Gives up after 20 seconds on stopwatch and records battleEndType, which is None
+            // here, so one tick records the battle at most once.
+            else if (stopwatch.ElapsedMilliseconds > 20 * 1000)
             {
                 BattleEnd(battleEndType);
                 stopwatch.Stop();
