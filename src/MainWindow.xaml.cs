@@ -861,7 +861,7 @@ namespace PokemonPartyCaptureSwSh
                 // Tolerance is about half the expected name length, rounded down, for example 3
                 // for a 6-character enemyName. An empty name never matches, because CompareString
                 // returns 1000 for it.
-                if (CompareString(ocrResultPlayerName1.Text.Replace(" ", ""), enemyName) < enemyName.Length / 2)
+                if (CompareString(ocrResultPlayerName1.Text.Replace(" ", ""), enemyName) <= enemyName.Length / 2)
                 {
                     loseX = reductionPlayerNameRect1.Left;
                 }
