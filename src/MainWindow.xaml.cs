@@ -1732,7 +1732,7 @@ namespace PokemonPartyCaptureSwSh
                         centerY - pokemonMarkMargin + pokemonMarkMarginY,
                         Colors.Red, null);
                 }
-                else if (pokeMode == PokeModeEnum.OX)
+                else if (pokeMode == PokeModeEnum.OX || pokeMode == PokeModeEnum.CheckCross)
                 {
                     canvas.DrawCross(
                         centerX + pokemonMarkMargin + pokemonMarkMarginX,
@@ -1864,7 +1864,7 @@ namespace PokemonPartyCaptureSwSh
                         centerY + pokemonMarkMargin - Properties.Settings.Default.ItemSize + pokemonMarkMarginY,
                         Colors.Blue, Properties.Settings.Default.ItemSize);
                 }
-                else if (pokeMode == PokeModeEnum.OX)
+                else if (pokeMode == PokeModeEnum.OX || pokeMode == PokeModeEnum.CheckCross)
                 {
                     canvas.DrawCross(
                         centerX + pokemonMarkMargin - Properties.Settings.Default.ItemSize + pokemonMarkMarginX,
