@@ -2660,6 +2660,7 @@ namespace PokemonPartyCaptureSwSh
             this.Height = ppcCanvas.CanvasHeight;
             hiddenMenuGrid.Visibility = Visibility.Hidden;
             myPartyWindow.Height = myPartyWindow.ppcCanvas.CanvasHeight;
+            ppcCanvas.hiddenControlGrid.Visibility = Visibility.Hidden;
             myPartyWindow.ppcCanvas.hiddenControlGrid.Visibility = Visibility.Hidden;
             var enemyPPC = FileOperation.GridToBitmap(ppcCanvas.gridMain);
             var mypartyPPC = FileOperation.GridToBitmap(myPartyWindow.ppcCanvas.gridMain);
