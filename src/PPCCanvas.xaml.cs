@@ -137,12 +137,13 @@ namespace PokemonPartyCaptureSwSh
 
         /// <summary>
         /// The style's Click setter applies to every MenuItem in the menu, including the "Items"
-        /// header. AddItems ignores entries without an icon image.
+        /// header. AddItems ignores entries without an icon image. The icon is placed just below
+        /// the toolbar, where it can be dragged or right-clicked.
         /// </summary>
         private void MenuPokeItem_Click(object sender, RoutedEventArgs e)
         {
             var menu = sender as MenuItem;
-            AddItems(menu);
+            AddItems(menu, 0, hiddenControlGrid.ActualHeight);
         }
 
         private void ButtonCapture_Click(object sender, RoutedEventArgs e)
