@@ -2147,13 +2147,14 @@ namespace PokemonPartyCaptureSwSh
 
         /// <summary>
         /// The copy keeps the template's data and takes Rect from the match, in pixels of the party
-        /// image.
+        /// image. The template stream is shared by the party reads that run at the same time, so
+        /// one match at a time reads it.
         /// </summary>
         private PokemonData GetMatchingPokemon(PokemonData pokemon, Stream stream)
         {
             if (pokemon == null) return null;
             SimpleRect rect = null;
-            rect = TemplateMatchingToSimpleRect(pokemon.Stream, stream, Properties.Settings.Default.PokemonPictureThreshold);
+            lock (pokemon.Stream) rect = TemplateMatchingToSimpleRect(pokemon.Stream, stream, Properties.Settings.Default.PokemonPictureThreshold);
             if (rect != null)
             {
                 return new PokemonData(pokemon)
