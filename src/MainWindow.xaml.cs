@@ -2049,7 +2049,8 @@ namespace PokemonPartyCaptureSwSh
         }
 
         /// <summary>
-        /// Reads the player's name plate at its fixed 1920-layout position, with spaces removed.
+        /// Reads the player's name plate at its fixed 1920-layout position, with spaces removed, or
+        /// "" when the screen copy or the OCR gives nothing.
         /// </summary>
         private async Task<string> ReadMyNameAsync()
         {
@@ -2060,6 +2061,7 @@ namespace PokemonPartyCaptureSwSh
                 defaultMyNameRect.Width * magnification,
                 defaultMyNameRect.Height * magnification);
             OcrResult ocrResultName = await BitmapToTextAsync(reductionMyNameRect, false).ConfigureAwait(true);
+            if (ocrResultName == null) return "";
             return ocrResultName.Text.Replace(" ", "");
         }
 
@@ -2075,7 +2077,7 @@ namespace PokemonPartyCaptureSwSh
                 Properties.Settings.Default.ScreenRect.Left + x * magnification,
                 Properties.Settings.Default.ScreenRect.Top + 884 * magnification, 438 * magnification, 50 * magnification);
             OcrResult ocrResultName = await BitmapToTextAsync(reductionWatingRect, true).ConfigureAwait(true);
-            if (ocrResultName.Text == "") return "";
+            if (ocrResultName == null || ocrResultName.Text == "") return "";
             return ocrResultName.Text.Replace(" ", "");
         }
 
