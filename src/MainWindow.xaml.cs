@@ -860,22 +860,22 @@ namespace PokemonPartyCaptureSwSh
                 double loseX = -1;
                 // Tolerance is about half the expected name length, rounded down, for example 3
                 // for a 6-character enemyName. An empty name never matches, because CompareString
-                // returns 1000 for it.
-                if (CompareString(ocrResultPlayerName1.Text.Replace(" ", ""), enemyName) <= enemyName.Length / 2)
+                // returns 1000 for it; a plate the OCR could not read counts as empty.
+                if (CompareString(ocrResultPlayerName1?.Text.Replace(" ", "") ?? "", enemyName) <= enemyName.Length / 2)
                 {
                     loseX = reductionPlayerNameRect1.Left;
                 }
-                else if (CompareString(ocrResultPlayerName2.Text.Replace(" ", ""), enemyName) <= enemyName.Length / 2)
+                else if (CompareString(ocrResultPlayerName2?.Text.Replace(" ", "") ?? "", enemyName) <= enemyName.Length / 2)
                 {
                     loseX = reductionPlayerNameRect2.Left;
                 }
                 if (loseX < 0)
                 {
-                    if (CompareString(ocrResultPlayerName1.Text.Replace(" ", ""), myName) <= myName.Length / 2)
+                    if (CompareString(ocrResultPlayerName1?.Text.Replace(" ", "") ?? "", myName) <= myName.Length / 2)
                     {
                         loseX = reductionPlayerNameRect2.Left;
                     }
-                    else if (CompareString(ocrResultPlayerName2.Text.Replace(" ", ""), myName) <= myName.Length / 2)
+                    else if (CompareString(ocrResultPlayerName2?.Text.Replace(" ", "") ?? "", myName) <= myName.Length / 2)
                     {
                         loseX = reductionPlayerNameRect1.Left;
                     }
