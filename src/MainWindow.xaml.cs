@@ -2763,7 +2763,8 @@ namespace PokemonPartyCaptureSwSh
         /// <summary>
         /// Any difference between the fetched text and the file version prompts an update, not only
         /// a newer version. Choosing OK launches Updater with the URL, the name and the current
-        /// version, then closes this window, which exits the process.
+        /// version, then closes this window, which exits the process. A failed check shows its
+        /// message.
         /// </summary>
         private void MenuUpdateCheck_Click(object sender, RoutedEventArgs e)
         {
@@ -2795,7 +2796,7 @@ namespace PokemonPartyCaptureSwSh
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex);
+                MessageBox.Show(ex.Message);
             }
         }
 
