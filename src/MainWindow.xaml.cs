@@ -91,7 +91,7 @@ namespace PokemonPartyCaptureSwSh
         /// <summary>
         /// Shared for the app's lifetime and disposed on closing.
         /// </summary>
-        private static readonly HttpClient clientResponse = new HttpClient();
+        private static readonly HttpClient httpClient = new HttpClient();
         /// <summary>
         /// Default regions in pixels of a 1920×1080 game screen. Each use scales them by
         /// ScreenRect.Width / 1920 and offsets them by ScreenRect's corner.
@@ -665,17 +665,17 @@ namespace PokemonPartyCaptureSwSh
             using (MemoryStream processingmemoryStream = new MemoryStream())
             {
                 // 見つかったポケモン名を削除する
-                var iJapanRectangle = FillExceptPokemonName(ocrResult1, reductionBitmap1, reductionGraphics1, realPokemonName);
-                var iInternationalRectangle = FillExceptPokemonName(ocrResult2, reductionBitmap2, reductionGraphics2, realPokemonName);
+                var nameRectangle1 = FillExceptPokemonName(ocrResult1, reductionBitmap1, reductionGraphics1, realPokemonName);
+                var nameRectangle2 = FillExceptPokemonName(ocrResult2, reductionBitmap2, reductionGraphics2, realPokemonName);
                 // bitmap1,2を合成する
                 combineGraphics.DrawImage(reductionBitmap1, 0, 0);
                 combineGraphics.DrawImage(reductionBitmap2, 0, reductionBitmap1.Height);
                 GraphicsPath graphicsPath = new GraphicsPath();
-                graphicsPath.AddRectangle(iJapanRectangle);
+                graphicsPath.AddRectangle(nameRectangle1);
                 // Band 2 sits below band 1 in combineBitmap, so its box moves down by band 1's
                 // height. With a 100-pixel band 1, a Y of 10 becomes 110.
-                iInternationalRectangle.Y = iInternationalRectangle.Y + reductionBitmap1.Height;
-                graphicsPath.AddRectangle(iInternationalRectangle);
+                nameRectangle2.Y = nameRectangle2.Y + reductionBitmap1.Height;
+                graphicsPath.AddRectangle(nameRectangle2);
                 // The bounds of both boxes together, so a name found in either band falls inside
                 // the cut-out.
                 var rectangle = graphicsPath.GetBounds();
@@ -1128,13 +1128,13 @@ namespace PokemonPartyCaptureSwSh
             }
             // These three message kinds are detected first because they change whose item it is
             // and which token holds the name.
-            bool isDreamEater = false; // おみとおし
+            bool isFrisk = false; // おみとおし
             foreach (string text in newTexts)
             {
                 if (LevenshteinDistance.Compute(text, "おみとおしだ") <= "おみとおしだ".Length / 2 ||
                     LevenshteinDistance.Compute(text, "お見通しだ") <= "お見通しだ".Length / 2)
                 {
-                    isDreamEater = true;
+                    isFrisk = true;
                     break;
                 }
             }
@@ -1163,7 +1163,7 @@ namespace PokemonPartyCaptureSwSh
             {
                 // The fixed phrases are tried only when neither the おみとおし nor the ついばむ message was
                 // seen.
-                if (!isDreamEater && !isStealEat)
+                if (!isFrisk && !isStealEat)
                 {
                     foreach (DecisionItem decisionItem in DecisionItemClasses)
                     {
@@ -1205,7 +1205,7 @@ namespace PokemonPartyCaptureSwSh
                 // 1000 is the same value CompareString returns for no match, so an empty item list
                 // leaves maxCompareNum too high to accept.
                 int maxCompareNum = 1000;
-                string compareTestPokemonName = "";
+                string compareItemName = "";
                 foreach (var keyValue in ItemList)
                 {
                     // The token's last character is dropped before comparing, and only a distance
@@ -1215,14 +1215,14 @@ namespace PokemonPartyCaptureSwSh
                     if (compareNum < maxCompareNum)
                     {
                         maxCompareNum = compareNum;
-                        compareTestPokemonName = keyValue.Value.Name;
+                        compareItemName = keyValue.Value.Name;
                     }
                 }
                 if (maxCompareNum < 2)
                 {
                     action = ActionEnum.Item;
-                    option = compareTestPokemonName;
-                    if (isDreamEater)
+                    option = compareItemName;
+                    if (isFrisk)
                     {
                         // For おみとおし the side flips. The returned token is index 1 when the result
                         // is enemy and index 2 otherwise, and at least three tokens are required.
@@ -2304,7 +2304,7 @@ namespace PokemonPartyCaptureSwSh
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            clientResponse.Dispose();
+            httpClient.Dispose();
             // HttpClientでの通信が終わるまで時間がかかり、終了しないため、強制終了
             if (Properties.Settings.Default.IsAutoSave && isSave)
             {
@@ -2875,7 +2875,7 @@ namespace PokemonPartyCaptureSwSh
         /// </summary>
         private void AddBattleResult()
         {
-            var resultListBox = new List<string>();
+            var resultLines = new List<string>();
             for (int i = 0; i < MyPokemons.Length; i++)
             {
                 // Slots with fewer than two names were not recognised and are skipped.
@@ -2887,7 +2887,7 @@ namespace PokemonPartyCaptureSwSh
                     else result += ",非選出";
                     if (MyPokemons[i].Item != "") result += "," + MyPokemons[i].Item;
                     else result += ",なし";
-                    resultListBox.Add(result);
+                    resultLines.Add(result);
                 }
             }
             for (int i = 0; i < EnemyPokemons.Length; i++)
@@ -2900,11 +2900,11 @@ namespace PokemonPartyCaptureSwSh
                     else result += ",非選出";
                     if (EnemyPokemons[i].Item != "") result += "," + EnemyPokemons[i].Item;
                     else result += ",なし";
-                    resultListBox.Add(result);
+                    resultLines.Add(result);
                 }
             }
             BattleResults.Add(string.Format("{0}戦目", battleResultWindow.BattleCount));
-            foreach (string result in resultListBox)
+            foreach (string result in resultLines)
             {
                 BattleResults.Add(result);
             }
@@ -2922,8 +2922,8 @@ namespace PokemonPartyCaptureSwSh
                 request.Headers.TryAddWithoutValidation("user-agent", "Mozilla/5.0 (Linux; Android 8.0; Pixel 2 Build/OPD3.170816.012) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/83.0.4103.61 Mobile Safari/537.36");
                 request.Content = new StringContent("{\"soft\":\"Sw\"}");
                 request.Content.Headers.ContentType = System.Net.Http.Headers.MediaTypeHeaderValue.Parse("application/json");
-                var text1 = await clientResponse.SendAsync(request).ConfigureAwait(true);
-                var text = await text1.Content.ReadAsStringAsync().ConfigureAwait(true);
+                var response = await httpClient.SendAsync(request).ConfigureAwait(true);
+                var text = await response.Content.ReadAsStringAsync().ConfigureAwait(true);
             }
             catch
             {
