@@ -69,11 +69,11 @@ namespace PokemonPartyCaptureSwSh
             try
             {
                 //ファイルを文字列読み込み
-                var myAssembly = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/abilities.csv", UriKind.Absolute));
-                using (var reader = new StreamReader(myAssembly.Stream))
+                var csvStreamInfo = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/abilities.csv", UriKind.Absolute));
+                using (var reader = new StreamReader(csvStreamInfo.Stream))
                 {
                     //csvファイルを1行ずつ読み込み
-                    IEnumerable<ICsvLine> lines = CsvReader.ReadFromStream(myAssembly.Stream);
+                    IEnumerable<ICsvLine> lines = CsvReader.ReadFromStream(csvStreamInfo.Stream);
                     foreach (var line in lines)
                     {
                         Ability a = new Ability();
@@ -105,11 +105,11 @@ namespace PokemonPartyCaptureSwSh
             try
             {
                 //ファイルを文字列読み込み
-                var myAssembly = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/pokemon.csv", UriKind.Absolute));
-                using (var reader = new StreamReader(myAssembly.Stream))
+                var csvStreamInfo = System.Windows.Application.GetResourceStream(new Uri("pack://application:,,,/Resources/pokemon.csv", UriKind.Absolute));
+                using (var reader = new StreamReader(csvStreamInfo.Stream))
                 {
                     //csvファイルを1行ずつ読み込み
-                    IEnumerable<ICsvLine> lines = CsvReader.ReadFromStream(myAssembly.Stream);
+                    IEnumerable<ICsvLine> lines = CsvReader.ReadFromStream(csvStreamInfo.Stream);
                     foreach (var line in lines)
                     {
                         Pokemon p = new Pokemon();
@@ -199,17 +199,17 @@ namespace PokemonPartyCaptureSwSh
             {
                 return null;
             }
-            Ability pokemon = null; //返却用の変数
+            Ability ability = null; //返却用の変数
 
             //ハッシュから名前引き
             try
             {
-                pokemon = abilities[name];
+                ability = abilities[name];
             }
             catch
             {
             }
-            return pokemon;
+            return ability;
         }
 
         /// <summary>
