@@ -24,7 +24,7 @@ namespace PokemonPartyCaptureSwSh
         /// Number for the next label DrawNumber places. It starts at 1, is reset by
         /// ClearInkCanvasAndOption, and is not lowered when a label is deleted.
         /// </summary>
-        public int EnemyCount { get; set; } = 1;
+        public int NumberCount { get; set; } = 1;
 
         /// <summary>
         /// Counts crosses placed since the last clear. DrawCross refuses once it passes 6, and
@@ -193,7 +193,7 @@ namespace PokemonPartyCaptureSwSh
             inkCanvas.Strokes.Clear();
             canvasOption.Children.Clear();
 
-            EnemyCount = 1;
+            NumberCount = 1;
             CrossCount = 1;
         }
 
@@ -361,11 +361,11 @@ namespace PokemonPartyCaptureSwSh
         /// </summary>
         public Thumb DrawNumber(double x, double y, Color color)
         {
-            if (EnemyCount > 6)
+            if (NumberCount > 6)
                 return null;
 
-            var thumb = DrawText(x, y, EnemyCount.ToString(), Properties.Settings.Default.TextSize, color);
-            EnemyCount++;
+            var thumb = DrawText(x, y, NumberCount.ToString(), Properties.Settings.Default.TextSize, color);
+            NumberCount++;
             return thumb;
         }
 
