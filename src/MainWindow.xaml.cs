@@ -531,30 +531,26 @@ namespace PokemonPartyCaptureSwSh
             if (dispatcherTimerCapture.IsEnabled) return;
             // 特性を読み取り
             double magnification = Properties.Settings.Default.ScreenRect.Width / 1920;
-            Rect reductionHalfEnemyAbilityRect1 = defaultSwshHalfEnemyAbilityRect1;
-            Rect reductionHalfEnemyAbilityRect2 = defaultSwshHalfEnemyAbilityRect2;
-            Rect reductionHalfMyAbilityRect1 = defaultSwshHalfMyAbilityRect1;
-            Rect reductionHalfMyAbilityRect2 = defaultSwshHalfMyAbilityRect2;
             Rect halfEnemyAbilityRect1 = new Rect(
-                Properties.Settings.Default.ScreenRect.Left + reductionHalfEnemyAbilityRect1.Left * magnification,
-                Properties.Settings.Default.ScreenRect.Top + reductionHalfEnemyAbilityRect1.Top * magnification,
-                reductionHalfEnemyAbilityRect1.Width * magnification,
-                reductionHalfEnemyAbilityRect1.Height * magnification);
+                Properties.Settings.Default.ScreenRect.Left + defaultSwshHalfEnemyAbilityRect1.Left * magnification,
+                Properties.Settings.Default.ScreenRect.Top + defaultSwshHalfEnemyAbilityRect1.Top * magnification,
+                defaultSwshHalfEnemyAbilityRect1.Width * magnification,
+                defaultSwshHalfEnemyAbilityRect1.Height * magnification);
             Rect halfEnemyAbilityRect2 = new Rect(
-                Properties.Settings.Default.ScreenRect.Left + reductionHalfEnemyAbilityRect2.Left * magnification,
-                Properties.Settings.Default.ScreenRect.Top + reductionHalfEnemyAbilityRect2.Top * magnification,
-                reductionHalfEnemyAbilityRect2.Width * magnification,
-                reductionHalfEnemyAbilityRect2.Height * magnification);
+                Properties.Settings.Default.ScreenRect.Left + defaultSwshHalfEnemyAbilityRect2.Left * magnification,
+                Properties.Settings.Default.ScreenRect.Top + defaultSwshHalfEnemyAbilityRect2.Top * magnification,
+                defaultSwshHalfEnemyAbilityRect2.Width * magnification,
+                defaultSwshHalfEnemyAbilityRect2.Height * magnification);
             Rect halfMyAbilityRect1 = new Rect(
-                Properties.Settings.Default.ScreenRect.Left + reductionHalfMyAbilityRect1.Left * magnification,
-                Properties.Settings.Default.ScreenRect.Top + reductionHalfMyAbilityRect1.Top * magnification,
-                reductionHalfMyAbilityRect1.Width * magnification,
-                reductionHalfMyAbilityRect1.Height * magnification);
+                Properties.Settings.Default.ScreenRect.Left + defaultSwshHalfMyAbilityRect1.Left * magnification,
+                Properties.Settings.Default.ScreenRect.Top + defaultSwshHalfMyAbilityRect1.Top * magnification,
+                defaultSwshHalfMyAbilityRect1.Width * magnification,
+                defaultSwshHalfMyAbilityRect1.Height * magnification);
             Rect halfMyAbilityRect2 = new Rect(
-                Properties.Settings.Default.ScreenRect.Left + reductionHalfMyAbilityRect2.Left * magnification,
-                Properties.Settings.Default.ScreenRect.Top + reductionHalfMyAbilityRect2.Top * magnification,
-                reductionHalfMyAbilityRect2.Width * magnification,
-                reductionHalfMyAbilityRect2.Height * magnification);
+                Properties.Settings.Default.ScreenRect.Left + defaultSwshHalfMyAbilityRect2.Left * magnification,
+                Properties.Settings.Default.ScreenRect.Top + defaultSwshHalfMyAbilityRect2.Top * magnification,
+                defaultSwshHalfMyAbilityRect2.Width * magnification,
+                defaultSwshHalfMyAbilityRect2.Height * magnification);
             if (Properties.Settings.Default.IsReadAbility)
             {
                 string[] nameAndAbility = await ReadAbilityAsync(halfEnemyAbilityRect1, halfEnemyAbilityRect2, EnemyPokemons).ConfigureAwait(true);
@@ -601,18 +597,16 @@ namespace PokemonPartyCaptureSwSh
         {
             // メッセージを読み取り
             double magnification = Properties.Settings.Default.ScreenRect.Width / 1920;
-            Rect reductionHalfMessageRect1 = defaultSwshHalfMessageRect1;
-            Rect reductionHalfMessageRect2 = defaultSwshHalfMessageRect2;
             Rect reductionHalfMessageRect1Mag = new Rect(
-                Properties.Settings.Default.ScreenRect.Left + reductionHalfMessageRect1.Left * magnification,
-                Properties.Settings.Default.ScreenRect.Top + reductionHalfMessageRect1.Top * magnification,
-                reductionHalfMessageRect1.Width * magnification,
-                reductionHalfMessageRect1.Height * magnification);
+                Properties.Settings.Default.ScreenRect.Left + defaultSwshHalfMessageRect1.Left * magnification,
+                Properties.Settings.Default.ScreenRect.Top + defaultSwshHalfMessageRect1.Top * magnification,
+                defaultSwshHalfMessageRect1.Width * magnification,
+                defaultSwshHalfMessageRect1.Height * magnification);
             Rect reductionHalfMessageRect2Mag = new Rect(
-                Properties.Settings.Default.ScreenRect.Left + reductionHalfMessageRect2.Left * magnification,
-                Properties.Settings.Default.ScreenRect.Top + reductionHalfMessageRect2.Top * magnification,
-                reductionHalfMessageRect2.Width * magnification,
-                reductionHalfMessageRect2.Height * magnification);
+                Properties.Settings.Default.ScreenRect.Left + defaultSwshHalfMessageRect2.Left * magnification,
+                Properties.Settings.Default.ScreenRect.Top + defaultSwshHalfMessageRect2.Top * magnification,
+                defaultSwshHalfMessageRect2.Width * magnification,
+                defaultSwshHalfMessageRect2.Height * magnification);
             // Each band bitmap is the band size times ResizeNumber plus MessageMargin on each
             // side. At 1920 wide, with ResizeNumber 1 and MessageMargin 10, band 1 becomes
             // 1620×100. The OCR reads these bitmaps, so its word boxes fall on them for the
@@ -703,7 +697,7 @@ namespace PokemonPartyCaptureSwSh
                         return true;
                     }
                 }
-            };
+            }
             return false;
         }
 
@@ -1813,7 +1807,6 @@ namespace PokemonPartyCaptureSwSh
             else if (action == ActionEnum.Ability)
             {
                 string[] abilities = { "かわりもの", "トレース", "かがくのちから", "さまようたましい", "ミイラ", "レシーバー" };
-                bool isDrawedAbilityOption = false;
                 for (int i = 0; i < abilities.Length; i++)
                 {
                     // For these abilities, the label is replaced whenever the ability read differs
@@ -1834,7 +1827,7 @@ namespace PokemonPartyCaptureSwSh
                 }
                 // Any other ability is drawn only while none is stored, so the first one read is
                 // the one that stays.
-                if (!isDrawedAbilityOption && pokemon.Ability == "")
+                if (pokemon.Ability == "")
                 {
                     pokemon.ThumbAbility = canvas.DrawText(centerX + pokemonMarkMarginX, pokemon.Rect.Bottom + 8 + pokemonMarkMarginY, option, 16, Colors.Black, true);
                     return PokemonOptionDrawEnum.DrawText;
@@ -2343,7 +2336,7 @@ namespace PokemonPartyCaptureSwSh
             int lose = battleResultWindow.BattleLoseCount;
             // 対戦数が0で処理を抜ける
             if (n == 0) return;
-            double rate = Math.Round((double)win / (double)n * 100, 1, MidpointRounding.AwayFromZero);
+            double rate = Math.Round((double)win / n * 100, 1, MidpointRounding.AwayFromZero);
             string filename = $@"{Properties.Settings.Default.SaveFolderName}\{Properties.Resources.StringBattleResult}\";
             filename += $"{FileOperation.GetTime()}.txt";
             var summary = string.Format("{0}戦, {1}勝, {2}敗, 勝率{3}%", n, win, lose, rate);
@@ -2456,7 +2449,6 @@ namespace PokemonPartyCaptureSwSh
             textList.RemoveAll(text => text == "");
             // At least two tokens are needed, one for the name and one for the keyword.
             if (textList.Count < 2) return null;
-            bool isEndFor = false;
             string testPokemonName = "";
             for (int i = 0; i < textList.Count(); i++)
             {
@@ -2469,7 +2461,6 @@ namespace PokemonPartyCaptureSwSh
                     if (enemyName == "") enemyName = textList[0].Replace("は", "");
                     isEnemy = true;
                     action = ActionEnum.SentOut;
-                    isEndFor = true;
                     // The name is the second-to-last token here, the last token for my own
                     // send-outs, and the third-from-last for the dragged-out and illusion
                     // messages.
@@ -2491,7 +2482,6 @@ namespace PokemonPartyCaptureSwSh
                         isEnemy = false;
                     }
                     action = ActionEnum.Down;
-                    isEndFor = true;
                     testPokemonName = textList[textList.Count() - 2];
                 }
                 else if (LevenshteinDistance.Compute(textList[i], "ゆけっ") <= "ゆけっ".Length / 2 ||
@@ -2505,7 +2495,6 @@ namespace PokemonPartyCaptureSwSh
                     // the others allow half their length.
                     isEnemy = false;
                     action = ActionEnum.SentOut;
-                    isEndFor = true;
                     testPokemonName = textList.Last();
                 }
                 else if (LevenshteinDistance.Compute(textList[i], "引きずりだされた") <= "引きずりだされた".Length / 2 ||
@@ -2526,7 +2515,6 @@ namespace PokemonPartyCaptureSwSh
                     if (textList.Count() >= 3)
                     {
                         action = ActionEnum.SentOut;
-                        isEndFor = true;
                         testPokemonName = textList[textList.Count() - 3];
                     }
                 }
@@ -2545,7 +2533,6 @@ namespace PokemonPartyCaptureSwSh
                     if (textList.Count() >= 3)
                     {
                         action = ActionEnum.SentOut;
-                        isEndFor = true;
                         testPokemonName = textList[textList.Count() - 3];
                     }
                 }
@@ -2602,8 +2589,7 @@ namespace PokemonPartyCaptureSwSh
         private async Task<SoftwareBitmap> LoadImageAsync(IRandomAccessStream stream)
         {
             var decoder = await BitmapDecoder.CreateAsync(stream);
-            var ret = await decoder.GetSoftwareBitmapAsync(BitmapPixelFormat.Bgra8, BitmapAlphaMode.Premultiplied);
-            return ret;
+            return await decoder.GetSoftwareBitmapAsync(BitmapPixelFormat.Bgra8, BitmapAlphaMode.Premultiplied);
         }
 
         /// <summary>
@@ -2784,7 +2770,6 @@ namespace PokemonPartyCaptureSwSh
                     var result = MessageBox.Show(Properties.Resources.StringUpdateAvailable, "Update", MessageBoxButton.OKCancel);
                     if (result == MessageBoxResult.OK)
                     {
-                        string updatePath = Directory.GetCurrentDirectory() + @"\Updater";
                         Process.Start("Updater", Properties.Resources.StringAppUrl + " " + Properties.Resources.StringAppName + " " + oldVersion);
                         Close();
                     }
