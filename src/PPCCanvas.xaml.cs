@@ -351,8 +351,7 @@ namespace PokemonPartyCaptureSwSh
             factory.SetValue(Ellipse.StrokeProperty, ellipse.Stroke);
             factory.SetValue(Ellipse.StrokeThicknessProperty, ellipse.StrokeThickness);
 
-            var th = DrawOption(x, y, ellipse.Width, ellipse.Height, factory);
-            return th;
+            return DrawOption(x, y, ellipse.Width, ellipse.Height, factory);
         }
 
         /// <summary>
@@ -409,8 +408,7 @@ namespace PokemonPartyCaptureSwSh
             gridFactory.SetValue(Grid.HeightProperty, grid.Height);
             gridFactory.AppendChild(texFactory);
 
-            var th = DrawOption(x - w / 2, y - h / 2, w, h, gridFactory, isMove);
-            return th;
+            return DrawOption(x - w / 2, y - h / 2, w, h, gridFactory, isMove);
         }
 
         /// <summary>
@@ -526,8 +524,7 @@ namespace PokemonPartyCaptureSwSh
             grid.AppendChild(factory);
             grid.AppendChild(factory2);
 
-            var th = DrawOption(x, y, r, r, grid);
-            return th;
+            return DrawOption(x, y, r, r, grid);
         }
 
         private void CanvasOption_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
